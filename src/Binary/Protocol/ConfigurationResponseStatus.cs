@@ -1,0 +1,8 @@
+namespace Common.Binary.Protocol
+{
+    public enum ConfigurationResponseStatus
+    {
+        Success,
+        Failure
+    }
+}

@@ -1,0 +1,15 @@
+using Newtonsoft.Json;
+
+namespace Common.Binary.Protocol
+{
+    public enum ServiceLevel
+    {
+        Free,
+        Dev,
+        Pro,
+        Trial,
+        TrialExpired,
+        Lite,
+        Business,
+    }
+}

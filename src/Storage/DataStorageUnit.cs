@@ -1,0 +1,12 @@
+using System;
+
+namespace Common.Storage
+{
+    public enum DataStorageUnit
+    {
+        Byte,
+        Kb,
+        Mb,
+        Gb
+    }
+}
