@@ -1,0 +1,6 @@
+namespace Common.Configuration
+{
+    public class BinaryPluginConfig
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Common.InfoBar
+{
+    public class BeldaviaInfoBar
+    {
+    }
+}
