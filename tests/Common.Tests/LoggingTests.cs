@@ -1,14 +1,11 @@
 using System.Collections.Generic;
-using Common.Binary.Fetch;
-using Common.Configuration;
-using Common.Logging;
 using Serilog.Core;
 using Serilog.Events;
 using Xunit;
 
 namespace Common.Tests
 {
-    public class LoggingTests
+    public class LoggingTests : BinaryLocationTest
     {
         private class CollectingSink : ILogEventSink
         {
@@ -25,8 +22,8 @@ namespace Common.Tests
         {
             var before = new CollectingSink();
             var after = new CollectingSink();
-            var config = Config.InitDefault(new BinaryPluginConfig(), new TestCloudConfig());
-            var ctx = new ApplicationContext(new BeldaviaLogManager().RegisterLogEventSink(before), config);
+            var ctx = NewContext();
+            ctx.LogManager.RegisterLogEventSink(before);
 
             var log = ctx.LogManager.ForPrefix("BinaryDownloader");
             ctx.LogManager.RegisterLogEventSink(after);
