@@ -7,7 +7,6 @@ namespace Common.Utils
     {
         public HttpClientProxyHandler()
         {
-            UseProxy = true;
             Proxy = WebRequest.GetSystemWebProxy();
             Proxy.Credentials = CredentialCache.DefaultCredentials;
         }
