@@ -10,10 +10,11 @@ namespace Common.Tests
         [InlineData("1.9.0\n", "1.9.0,1.10.0", "1.9.0")]
         [InlineData("not a version", "1.9.0,1.10.0,latest", "1.10.0")]
         [InlineData(null, "latest", null)]
+        [InlineData(null, null, null)]
         public void FindsTheBestLocalBinary(string activeFileContent, string versionDirs, string expectedVersion)
         {
             var ctx = NewContext();
-            foreach (var dir in versionDirs.Split(','))
+            foreach (var dir in versionDirs?.Split(',') ?? new string[0])
             {
                 Directory.CreateDirectory(Path.Combine(ctx.Config.BeldaViaBaseDirPath, dir));
             }

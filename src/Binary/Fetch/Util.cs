@@ -90,6 +90,11 @@ namespace Common.Binary.Fetch
 
         public string BinaryPathByExistingVersionDirectories()
         {
+            if (!Directory.Exists(_conf.BeldaViaBaseDirPath))
+            {
+                return null;
+            }
+
             return BinaryPathByDirectoryPathList(Directory.GetDirectories(_conf.BeldaViaBaseDirPath));
         }
 

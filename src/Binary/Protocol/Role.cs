@@ -1,14 +1,12 @@
-using System.Text.Json.Serialization;
 using Newtonsoft.Json;
 using NuGet.Versioning;
 
 namespace Common.Binary.Protocol
 {
+    [Newtonsoft.Json.JsonConverterAttribute(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
     public enum Role
     {
-        [Newtonsoft.Json.JsonConverterAttribute(typeof(JsonStringEnumConverter))]
         Admin,
-        [Newtonsoft.Json.JsonConverterAttribute(typeof(JsonStringEnumConverter))]
         Member,
     }
 }
