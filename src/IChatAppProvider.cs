@@ -1,8 +1,3 @@
-using Microsoft.VisualStudio.Shell;
-using Serilog.Events;
-using System.ComponentModel.Design;
-using System.Text.Json.Serialization;
-
 namespace Common
 {
     public interface IChatAppProvider

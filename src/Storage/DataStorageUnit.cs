@@ -1,5 +1,3 @@
-using System;
-
 namespace Common.Storage
 {
     public enum DataStorageUnit

@@ -1,6 +1,3 @@
-using Newtonsoft.Json;
-using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;

@@ -1,11 +1,7 @@
 using NuGet.Versioning;
-using System;
 using System.IO;
 using System.IO.Compression;
-using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
-using Microsoft.Win32;
 
 namespace Common.Binary.Fetch
 {

@@ -1,8 +1,6 @@
 using NuGet.Versioning;
-using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace Common.Binary.Fetch
 {

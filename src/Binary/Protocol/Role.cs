@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using NuGet.Versioning;
 
 namespace Common.Binary.Protocol
 {

@@ -1,5 +1,3 @@
-using Newtonsoft.Json;
-
 namespace Common.Binary.Protocol
 {
     public enum ServiceLevel
