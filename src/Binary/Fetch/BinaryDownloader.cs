@@ -12,11 +12,11 @@ namespace Common.Binary.Fetch
 
         public BinaryDownloader() { }
 
-        public BinaryDownloader(ApplicationContext ctx, Common.Utils.HttpClientProxyHandler HttpClientProxyHandler)
+        public BinaryDownloader(ApplicationContext ctx, Common.Utils.HttpClientProxyHandler httpClientProxyHandler)
         {
             _log = ctx.LogManager.ForPrefix(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name);
             _conf = ctx.Config;
-            _client = new HttpClient(HttpClientProxyHandler);
+            _client = new HttpClient(httpClientProxyHandler);
         }
 
         public virtual async Task<string> FetchCurrentVersionStringAsync()

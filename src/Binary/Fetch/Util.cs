@@ -99,7 +99,7 @@ namespace Common.Binary.Fetch
         public string BinaryPathByDirectoryPathList(string[] dirPaths)
         {
             var bestVersion =
-                dirPaths.Select(fileName => Path.GetFileName(fileName))
+                dirPaths.Select(dirPath => Path.GetFileName(dirPath))
                 .Select(ParseOrNull)
                 .Where(NotNull)
                 .OrderBy(semVer => semVer)
