@@ -49,7 +49,7 @@ namespace Common.Binary.Fetch
             await _downloader.DownloadBundleAsync(downloadUrl, downloadDestinationPath);
 
             var extractionDirPath = _util.LocalDirPathForBinaryVersion(currentVersion);
-            System.IO.Compression.ZipFile.ExtractToDirectory(downloadDestinationPath, extractionDirPath);
+            ZipFile.ExtractToDirectory(downloadDestinationPath, extractionDirPath);
             return _util.LocalExecutablePathForVersion(currentVersion);
         }
     }

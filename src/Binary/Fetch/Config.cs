@@ -49,8 +49,7 @@ namespace Common.Binary.Fetch
             }
             else if (!string.IsNullOrEmpty(beldaviaDataLocation))
             {
-                var newBeldaviaDataLocationExpanded = Path.Combine(ExpandHomeDirectory(beldaviaDataLocation), beldaviaBaseDirName);
-                return newBeldaviaDataLocationExpanded;
+                return Path.Combine(ExpandHomeDirectory(beldaviaDataLocation), beldaviaBaseDirName);
             }
 
             return Path.Combine(userHomeDir, CloudConfig.BeldaviaDirName);

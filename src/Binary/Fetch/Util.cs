@@ -17,12 +17,12 @@ namespace Common.Binary.Fetch
 
         public string LocalDirPathForBinaryVersion(string binaryVersion)
         {
-            return System.IO.Path.Combine(_conf.BeldaViaBaseDirPath, binaryVersion, _conf.DistributionName);
+            return Path.Combine(_conf.BeldaViaBaseDirPath, binaryVersion, _conf.DistributionName);
         }
 
         public string LocalExecutablePathForVersion(string binaryVersion)
         {
-            return System.IO.Path.Combine(LocalDirPathForBinaryVersion(binaryVersion), _conf.ExecutableName);
+            return Path.Combine(LocalDirPathForBinaryVersion(binaryVersion), _conf.ExecutableName);
         }
 
         public string GetBestLocalVersionExecutableFilePath()
@@ -103,7 +103,7 @@ namespace Common.Binary.Fetch
                 .Select(ParseOrNull)
                 .Where(NotNull)
                 .OrderBy(semVer => semVer)
-                .Select(semVer => semVer + "")
+                .Select(semVer => semVer.ToString())
                 .Select(versionStr => LocalExecutablePathForVersion(versionStr))
                 .LastOrDefault();
             if (bestVersion == "") { return null; }

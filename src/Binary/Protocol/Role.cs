@@ -1,8 +1,9 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Common.Binary.Protocol
 {
-    [Newtonsoft.Json.JsonConverterAttribute(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+    [JsonConverter(typeof(StringEnumConverter))]
     public enum Role
     {
         Admin,
